@@ -38,10 +38,10 @@ namespace VD_XLS
                 {
                     #region 获取项目名称
                     IRow mixrow2 = sheet.GetRow(2);
-                    int Rows = sheet.PhysicalNumberOfRows;
-                    // The column count of the test-name row (row 2) limits how many columns are
+                    int Rows = sheet.LastRowNum + 1;
+                    // The last column of the test-name row (row 2) limits how many columns are
                     // read in every sample row.
-                    int cells = mixrow2.PhysicalNumberOfCells;
+                    int cells = mixrow2.LastCellNum;
                     // Sample data starts at row 5, so the first five rows are left out of the
                     // reported row count.
                     msgs.Add("共扫描到[" + (Rows-5).ToString() + "]行数据;");
@@ -53,9 +53,9 @@ namespace VD_XLS
                     for (int r = 5; r < Rows; r++)
                     {
                         IRow row = sheet.GetRow(r);
-                        // Column 2 holds the barcode or sample number; a missing cell is treated
-                        // as an empty barcode.
-                        string barCode = row.GetCell(2)==null?"":row.GetCell(2).ToString();
+                        // Column 2 holds the barcode or sample number; a missing row or cell is
+                        // treated as an empty barcode.
+                        string barCode = row==null||row.GetCell(2)==null?"":row.GetCell(2).ToString();
                        
                          int alreadyAdd = 0;
                         if (string.IsNullOrEmpty(barCode) || string.IsNullOrWhiteSpace(barCode))

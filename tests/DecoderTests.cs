@@ -21,8 +21,9 @@ namespace VD_XLS.Tests
             {
                 sheet.CreateRow(r);
             }
+            // Column 0 of the test-name row is blank, and row 8 is missing before the last sample.
             string[] headers = { "No", "Date", "Barcode", "Name", "Sex", "Age", "ALT", "AST", "TP" };
-            for (int c = 0; c < headers.Length; c++)
+            for (int c = 1; c < headers.Length; c++)
             {
                 sheet.GetRow(2).CreateCell(c).SetCellValue(headers[c]);
             }
@@ -35,6 +36,9 @@ namespace VD_XLS.Tests
             row.CreateCell(6);
             row.CreateCell(7).SetCellValue("18");
             sheet.GetRow(7).CreateCell(6).SetCellValue(40);
+            row = sheet.CreateRow(9);
+            row.CreateCell(2).SetCellValue("0888");
+            row.CreateCell(7).SetCellValue("31");
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + extension);
             using (FileStream fs = File.Create(path))
             {
@@ -45,8 +49,8 @@ namespace VD_XLS.Tests
             List<string> records = decoder.Decode(path);
             File.Delete(path);
 
-            Assert.Equal(new List<string> { "@@-012345@@ALT@@23", "@@-012345@@TP@@65.4", "@@-0777@@AST@@18" }, records);
-            Assert.Equal(new List<string> { "共扫描到[3]行数据;", "共成功解析[2]个条码,[3]结果！" }, decoder.msgs);
+            Assert.Equal(new List<string> { "@@-012345@@ALT@@23", "@@-012345@@TP@@65.4", "@@-0777@@AST@@18", "@@-0888@@AST@@31" }, records);
+            Assert.Equal(new List<string> { "共扫描到[5]行数据;", "共成功解析[3]个条码,[4]结果！" }, decoder.msgs);
             Assert.True(decoder.isSuccess);
         }
 
