@@ -37,16 +37,15 @@ namespace VD_XLS
                 if (sheet != null)
                 {
                     #region 获取项目名称
-                    IRow mixrow2 = sheet.GetRow(2);
+                    IRow projectrow = sheet.GetRow(2);
                     int Rows = sheet.LastRowNum + 1;
                     // The last column of the test-name row (row 2) limits how many columns are
                     // read in every sample row.
-                    int cells = mixrow2.LastCellNum;
+                    int cells = projectrow.LastCellNum;
                     // Sample data starts at row 5, so the first five rows are left out of the
                     // reported row count.
                     msgs.Add("共扫描到[" + (Rows-5).ToString() + "]行数据;");
 
-                    IRow projectrow = sheet.GetRow(2);
                     #endregion
 
                     #region ---*** 获取样本
