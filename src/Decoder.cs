@@ -14,7 +14,7 @@ namespace VD_XLS
         public override List<string> Decode(string data)
         {
             List<string> outresults = new List<string>();
-            HashSet<string> parsecount = new System.Collections.Generic.HashSet<string>();
+            HashSet<string> parsecount = new HashSet<string>();
             
             ISheet sheet = null;
             IWorkbook workbook = null;
@@ -112,7 +112,7 @@ namespace VD_XLS
           
             // FTP input counts as complete at once; otherwise a file counts as complete only while
             // it has not been read yet.
-            if (base.DecodeMethod == Utils.CommunicateWay.FTP)
+            if (DecodeMethod == CommunicateWay.FTP)
             {
                 return true;
             }
